@@ -4,6 +4,7 @@ using UnityFramework.Misc;
 using UnityFramework.GameObj.Actors;
 using UnityFramework.GameObj.Actors.MoveStates;
 using UnityFramework.EventSystems;
+using Animator = UnityEngine.Animator;
 
 namespace UnityFramework.Input {
     /// <summary>

@@ -26,6 +26,8 @@ namespace UnityFramework.Lights {
 
                 yield return null;
             }
+
+            light.range = range;
         }
     }
 }

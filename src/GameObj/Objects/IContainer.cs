@@ -1,0 +1,10 @@
+using UnityEngine.EventSystems;
+
+namespace UnityFramework.Damageables {
+    /// <summary>
+    /// Something that opens when hit.
+    /// </summary>
+    public interface IContainer : IEventSystemHandler {
+        void ApplyDamage();
+    }
+}
