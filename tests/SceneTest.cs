@@ -22,6 +22,10 @@ namespace Tests {
             Assert.True(Vector3.Distance(expected, actual) < tolerance, $"expected {expected}, got {actual}");
         }
 
+        protected static void Angle(float expected, float actual, float tolerance = 1) {
+            Assert.True(Mathf.Abs(Mathf.DeltaAngle(expected, actual)) < tolerance, $"expected {expected} degrees, got {actual}");
+        }
+
         /// <summary>
         /// Live scene objects with that name.
         /// </summary>
