@@ -131,5 +131,5 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.Rendering {
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
+    public enum ShadowCastingMode { On, TwoSided }
 }

@@ -20,7 +20,7 @@ namespace FMODUnity {
 }
 
 namespace FMOD.Studio {
-    public enum STOP_MODE { ALLOWFADEOUT, IMMEDIATE }
+    public enum STOP_MODE { ALLOWFADEOUT }
 
     public struct EventInstance {
         private readonly string path;
