@@ -128,9 +128,10 @@ namespace Tests {
             var player = new GameObject("Player").AddComponent<CharacterController>();
             Frames(1);
 
+            var first = ui.level;
             ball.transform.position = new Vector3(0, 0, 10);
             Frames(1);
-            Assert.Single(Named("Level"));
+            Assert.Same(first, ui.level);
             player.transform.position = new Vector3(0, 0, 10);
             Frames(1);
             var level = Named("Level").Single();

@@ -29,12 +29,14 @@ namespace Tests {
 
         [Fact]
         public void GrowLightGrowsFromZeroAndEndsAtRange() {
-            var light = new GameObject("Glow").AddComponent<GrowLight>().GetComponent<Light>();
-            Frames(1);
+            var grow = new GameObject("Glow").AddComponent<GrowLight>();
+            grow.speed = 1.6f;
+            var light = grow.GetComponent<Light>();
+            Frames(1, 0.1f);
             Assert.Equal(0f, light.range);
-            Frames(15);
-            Assert.InRange(light.range, 0.9f, 1.1f);
-            Frames(40);
+            Frames(10, 0.1f);
+            Assert.InRange(light.range, 1.5f, 1.7f);
+            Frames(10, 0.1f);
             Assert.Equal(3f, light.range);
         }
     }
