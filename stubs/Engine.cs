@@ -54,7 +54,7 @@ namespace UnityEngine {
                 foreach (var coroutine in script.coroutines.ToList()) if (coroutine.IsDue) coroutine.Resume();
                 script.coroutines.RemoveAll(c => c.done);
             }
-            foreach (var animator in Scene().SelectMany(o => o.components.OfType<Animator>()).ToList()) animator.Step();
+            foreach (var animator in Object.FindObjectsOfType<Animator>()) animator.Step();
             foreach (var script in Scripts().Where(s => s.started)) Send(script, "LateUpdate", null);
             foreach (var due in destroys.Where(d => d.time <= Time.time).ToList()) {
                 destroys.Remove(due);
@@ -65,7 +65,7 @@ namespace UnityEngine {
 
         internal static List<GameObject> Scene() => objects.Where(o => !o.transform.root.gameObject.isPrefab).ToList();
 
-        private static List<MonoBehaviour> Scripts() => Scene().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+        private static MonoBehaviour[] Scripts() => Object.FindObjectsOfType<MonoBehaviour>();
 
         internal static void SendMessage(GameObject gameObject, string method, object argument) {
             foreach (var script in gameObject.components.OfType<MonoBehaviour>().ToList()) Send(script, method, argument);
@@ -81,7 +81,7 @@ namespace UnityEngine {
         /// OnTriggerEnter to the scripts of both objects.
         /// </summary>
         private static void Contacts() {
-            var colliders = Scene().SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled && c.Radius >= 0).ToList();
+            var colliders = Object.FindObjectsOfType<Collider>().Where(c => c.enabled && c.Radius >= 0).ToList();
             var now = new HashSet<(Collider, Collider)>();
             for (var i = 0; i < colliders.Count; i++) {
                 for (var j = i + 1; j < colliders.Count; j++) {
