@@ -53,6 +53,8 @@ namespace Tests {
             Hold(5);
             Near(new Vector3(4, 0, 0), player.transform.position, 0.2f);
             Assert.True(animator.GetFloat("Speed") < 0.6f);
+            Hold(10);
+            Assert.Equal(0, animator.GetFloat("Speed"));
 
             Hold(1, lockOn: 1);
             Hold(15, z: -1, lockOn: 1);

@@ -50,7 +50,7 @@ namespace UnityFramework.Input {
 
                     ExecuteEvents.Execute<IMove>(gameObject, null, (a, b) => a.Locomotion(x, z, currentSpeed));
                 } else {
-                    currentSpeed -= fallOffSpeed * Time.deltaTime;
+                    currentSpeed = Mathf.Clamp01(currentSpeed - fallOffSpeed * Time.deltaTime);
 
                     ExecuteEvents.Execute<IAnimator>(gameObject, null, (a, b) => a.SetAnimatorSpeed(currentSpeed));
 
