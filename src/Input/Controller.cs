@@ -36,15 +36,15 @@ namespace UnityFramework.Input {
 
         public void Update() {
             if(isEnabled) {
-                float x = UnityEngine.Input.GetAxis("MoveHorizontal");
-                float z = UnityEngine.Input.GetAxis("MoveVertical");
+                float x = UnityEngine.Input.GetAxis(Axis.MoveHorizontal);
+                float z = UnityEngine.Input.GetAxis(Axis.MoveVertical);
 
                 // With no stick input, speed decays by fallOffSpeed per second instead of dropping
                 // to zero. At 3 per second, full speed fades out over about a third of a second.
                 if(x != 0 || z != 0) {
                     // The value is clamped so diagonal input does not exceed 1. For example, (1,
                     // 1) has magnitude 1.41 and is clamped to 1.
-                    currentSpeed = Mathf.Clamp01(new Vector2(UnityEngine.Input.GetAxis("MoveHorizontal"), UnityEngine.Input.GetAxis("MoveVertical")).magnitude);
+                    currentSpeed = Mathf.Clamp01(new Vector2(UnityEngine.Input.GetAxis(Axis.MoveHorizontal), UnityEngine.Input.GetAxis(Axis.MoveVertical)).magnitude);
 
                     ExecuteEvents.Execute<IAnimator>(gameObject, null, (a, b) => a.SetAnimatorSpeed(currentSpeed));
 
@@ -57,14 +57,14 @@ namespace UnityFramework.Input {
                     ExecuteEvents.Execute<IMove>(gameObject, null, (a, b) => a.Locomotion(0, 0, currentSpeed));
                 }
                 
-                float angle = UnityEngine.Input.GetAxis("CameraHorizontalController");
+                float angle = UnityEngine.Input.GetAxis(Axis.CameraHorizontalController);
                 // While the right mouse button is held, the mouse axis replaces the controller
                 // axis for camera yaw.
-                if(UnityEngine.Input.GetMouseButton(1)) angle = UnityEngine.Input.GetAxis("CameraHorizontalMouse");
+                if(UnityEngine.Input.GetMouseButton(1)) angle = UnityEngine.Input.GetAxis(Axis.CameraHorizontalMouse);
                 
                 // The lock-on press and release each switch movement, animation and camera
                 // together, so all three stay in the same mode.
-                if(Axis.GetAxisDown("LockOn", ref isLockOnDown)) {
+                if(Axis.GetAxisDown(Axis.LockOn, ref isLockOnDown)) {
                     RuntimeManager.PlayOneShot(lockOnSFX);
 
                     ExecuteEvents.ExecuteDown<ITarget>(gameObject, null, (a, b) => a.SetLockOn(true));
@@ -73,7 +73,7 @@ namespace UnityFramework.Input {
                     // The camera state depends on whether SetTarget has supplied a target.
                     if(target != null) ExecuteEvents.ExecuteUp<Rendering.ICamera>(gameObject, null, (a, b) => a.SwitchState(new Rendering.CameraStates.LockOnCameraState(true)));
                     else ExecuteEvents.ExecuteUp<Rendering.ICamera>(gameObject, null, (a, b) => a.SwitchState(new Rendering.CameraStates.LockOnNoTargetCameraState(true)));
-                } else if(Axis.GetAxisUp("LockOn", ref isLockOnUp)) {
+                } else if(Axis.GetAxisUp(Axis.LockOn, ref isLockOnUp)) {
                     RuntimeManager.PlayOneShot(releaseLockOnSFX);
 
                     ExecuteEvents.ExecuteDown<ITarget>(gameObject, null, (a, b) => a.SetLockOn(false));
@@ -90,10 +90,10 @@ namespace UnityFramework.Input {
                     ExecuteEvents.ExecuteUp<Rendering.ICamera>(gameObject, null, (a, b) => a.SetHorizontalAngle(0));
                 }
 
-                if(UnityEngine.Input.GetButtonDown("Attack")) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerAttackAnimation());
+                if(UnityEngine.Input.GetButtonDown(Axis.Attack)) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerAttackAnimation());
 
                 // Roll or Jump
-                if(UnityEngine.Input.GetButtonDown("RollJump")) {
+                if(UnityEngine.Input.GetButtonDown(Axis.RollJump)) {
                     // The move direction is set first so that LocalX and LocalZ on the animator
                     // can be read below.
                     ExecuteEvents.ExecuteDown<IMove>(gameObject, null, (a, b) => a.SetMoveDirection(x, z));
@@ -102,12 +102,12 @@ namespace UnityFramework.Input {
                     // selects directional jumps over a roll. The dominant local axis picks the
                     // jump. Equal magnitudes, including both zero, trigger nothing.
                     if(isLockOnDown) {
-                        if(Mathf.Abs(animator.GetFloat("LocalZ")) > Mathf.Abs(animator.GetFloat("LocalX"))) {
-                            if(animator.GetFloat("LocalZ") > 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerJumpAttackAnimation());
-                            else if(animator.GetFloat("LocalZ") < 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerBackflipAnimation());
-                        } else if(Mathf.Abs(animator.GetFloat("LocalX")) > Mathf.Abs(animator.GetFloat("LocalZ"))) {
-                            if(animator.GetFloat("LocalX") > 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerJumpRightAnimation());
-                            else if(animator.GetFloat("LocalX") < 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerJumpLeftAnimation());
+                        if(Mathf.Abs(animator.GetFloat(AnimatorFloat.localZ)) > Mathf.Abs(animator.GetFloat(AnimatorFloat.localX))) {
+                            if(animator.GetFloat(AnimatorFloat.localZ) > 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerJumpAttackAnimation());
+                            else if(animator.GetFloat(AnimatorFloat.localZ) < 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerBackflipAnimation());
+                        } else if(Mathf.Abs(animator.GetFloat(AnimatorFloat.localX)) > Mathf.Abs(animator.GetFloat(AnimatorFloat.localZ))) {
+                            if(animator.GetFloat(AnimatorFloat.localX) > 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerJumpRightAnimation());
+                            else if(animator.GetFloat(AnimatorFloat.localX) < 0) ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerJumpLeftAnimation());
                         }
                     } else {
                         ExecuteEvents.ExecuteDown<IAnimator>(gameObject, null, (a, b) => a.TriggerRollAnimation());
