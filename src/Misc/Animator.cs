@@ -38,52 +38,52 @@ namespace UnityFramework.Misc {
         }
 
         public void SetAnimatorSpeed(float speed) {
-            animator.SetFloat("Speed", speed);
+            animator.SetFloat(AnimatorFloat.Speed, speed);
         }
 
         public void SetLocalMoveDirection(Vector3 localMoveDirection) {
-            animator.SetFloat("LocalX", localMoveDirection.x);
-            animator.SetFloat("LocalZ", localMoveDirection.z);
+            animator.SetFloat(AnimatorFloat.localX, localMoveDirection.x);
+            animator.SetFloat(AnimatorFloat.localZ, localMoveDirection.z);
         }
 
         public void SetStrafing(bool isStrafing) {
-            animator.SetBool("IsStrafing", isStrafing);
+            animator.SetBool(AnimatorBool.IsStrafing, isStrafing);
         }
 
         public void TriggerIntroAnimation() {
-            animator.SetTrigger("Intro");
+            animator.SetTrigger(AnimatorTrigger.Intro);
         }
 
         public void TriggerAttackAnimation() {
             // Clearing pending attack triggers first stops a queued attack from firing after this
             // one.
             StopAttackCoroutinesAndResetTriggers();
-            attack = StartCoroutine(SetTriggerAndResetAfterTimeout("Attack"));
+            attack = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.Attack));
         }
 
         public void TriggerWarningAttackAnimation() {
             StopAttackCoroutinesAndResetTriggers();
-            warningAttack = StartCoroutine(SetTriggerAndResetAfterTimeout("WarningAttack"));
+            warningAttack = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.WarningAttack));
         }
 
         public void TriggerRollAnimation() {
             StopJumpCoroutinesAndResetTriggers();
-            roll = StartCoroutine(SetTriggerAndResetAfterTimeout("Roll"));
+            roll = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.Roll));
         }
 
         public void TriggerBackflipAnimation() {
             StopJumpCoroutinesAndResetTriggers();
-            backflip = StartCoroutine(SetTriggerAndResetAfterTimeout("Backflip"));
+            backflip = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.Backflip));
         }
 
         public void TriggerJumpRightAnimation() {
             StopJumpCoroutinesAndResetTriggers();
-            jumpRight = StartCoroutine(SetTriggerAndResetAfterTimeout("JumpRight"));
+            jumpRight = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.JumpRight));
         }
 
         public void TriggerJumpLeftAnimation() {
             StopJumpCoroutinesAndResetTriggers();
-            jumpLeft = StartCoroutine(SetTriggerAndResetAfterTimeout("JumpLeft"));
+            jumpLeft = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.JumpLeft));
         }
 
         /// <summary>
@@ -92,23 +92,23 @@ namespace UnityFramework.Misc {
         public void TriggerJumpAttackAnimation() {
             StopJumpCoroutinesAndResetTriggers();
             StopAttackCoroutinesAndResetTriggers();
-            jumpAttack = StartCoroutine(SetTriggerAndResetAfterTimeout("JumpAttack"));
+            jumpAttack = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.JumpAttack));
         }
 
         public void TriggerWarningJumpAttackAnimation() {
             StopJumpCoroutinesAndResetTriggers();
             StopAttackCoroutinesAndResetTriggers();
-            warningJumpAttack = StartCoroutine(SetTriggerAndResetAfterTimeout("WarningJumpAttack"));
+            warningJumpAttack = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.WarningJumpAttack));
         }
 
         public void TriggerImpactAnimation() {
-            StopCoroutineAndResetTrigger(impact, "Impact");
-            impact = StartCoroutine(SetTriggerAndResetAfterTimeout("Impact"));
+            StopCoroutineAndResetTrigger(impact, AnimatorTrigger.Impact);
+            impact = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.Impact));
         }
 
         public void TriggerFinalImpactAnimation() {
-            StopCoroutineAndResetTrigger(finalImpact, "FinalImpact");
-            finalImpact = StartCoroutine(SetTriggerAndResetAfterTimeout("FinalImpact"));
+            StopCoroutineAndResetTrigger(finalImpact, AnimatorTrigger.FinalImpact);
+            finalImpact = StartCoroutine(SetTriggerAndResetAfterTimeout(AnimatorTrigger.FinalImpact));
         }
 
         /// <summary>
@@ -122,19 +122,19 @@ namespace UnityFramework.Misc {
 
         public void StopAttackCoroutinesAndResetTriggers() {
 
-            StopCoroutineAndResetTrigger(attack, "Attack");
-            StopCoroutineAndResetTrigger(warningAttack, "WarningAttack");
-            StopCoroutineAndResetTrigger(jumpAttack, "JumpAttack");
-            StopCoroutineAndResetTrigger(warningJumpAttack, "WarningJumpAttack");
+            StopCoroutineAndResetTrigger(attack, AnimatorTrigger.Attack);
+            StopCoroutineAndResetTrigger(warningAttack, AnimatorTrigger.WarningAttack);
+            StopCoroutineAndResetTrigger(jumpAttack, AnimatorTrigger.JumpAttack);
+            StopCoroutineAndResetTrigger(warningJumpAttack, AnimatorTrigger.WarningJumpAttack);
         }
 
         public void StopJumpCoroutinesAndResetTriggers() {
-            StopCoroutineAndResetTrigger(jumpAttack, "JumpAttack");
-            StopCoroutineAndResetTrigger(warningJumpAttack, "WarningJumpAttack");
-            StopCoroutineAndResetTrigger(jumpLeft, "JumpLeft");
-            StopCoroutineAndResetTrigger(jumpRight, "JumpRight");
-            StopCoroutineAndResetTrigger(backflip, "Backflip");
-            StopCoroutineAndResetTrigger(roll, "Roll");
+            StopCoroutineAndResetTrigger(jumpAttack, AnimatorTrigger.JumpAttack);
+            StopCoroutineAndResetTrigger(warningJumpAttack, AnimatorTrigger.WarningJumpAttack);
+            StopCoroutineAndResetTrigger(jumpLeft, AnimatorTrigger.JumpLeft);
+            StopCoroutineAndResetTrigger(jumpRight, AnimatorTrigger.JumpRight);
+            StopCoroutineAndResetTrigger(backflip, AnimatorTrigger.Backflip);
+            StopCoroutineAndResetTrigger(roll, AnimatorTrigger.Roll);
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace UnityFramework.Misc {
     /// <summary>
-    /// Animator trigger names; must match the Animator Controller and the strings used in Animator.
+    /// Animator trigger names; must match the Animator Controller.
     /// </summary>
     public class AnimatorTrigger {
         public const string Attack = "Attack";
