@@ -20,16 +20,16 @@ namespace UnityFramework.Lights {
         }
 
         public IEnumerator FadeLightCoroutine() {
-            var currentRange = intensity;
+            var currentIntensity = intensity;
 
             // Example: intensity 1 and speed 2 lasts about 0.5 s; intensity 0 or less destroys at
             // once.
-            while (currentRange > 0) {
-                light.intensity = currentRange;
+            while (currentIntensity > 0) {
+                light.intensity = currentIntensity;
 
                 yield return null;
 
-                currentRange -= speed * Time.deltaTime;
+                currentIntensity -= speed * Time.deltaTime;
             }
 
             Destroy(gameObject);
