@@ -31,9 +31,9 @@ namespace UnityFramework.Rendering.CameraStates {
                 // Flattened so the heading below only turns about the vertical axis.
                 directionToPlayer.y = 0;
                 if (Vector3.Distance(playerTarget.gameObject.transform.position, target.position) > 2f) {
-                    var distanceBetweenLockOnAndPlayer = (target.position + (-directionToPlayer * 2f) + playerTarget.position) / 2f;
+                    var midpointBetweenLockOnAndPlayer = (target.position + (-directionToPlayer * 2f) + playerTarget.position) / 2f;
                     // Moves at half the normal follow speed for a softer lock-on.
-                    targetPosition = Vector3.Lerp(targetPosition, distanceBetweenLockOnAndPlayer, cameraMoveSpeed * 0.5f * Time.deltaTime);
+                    targetPosition = Vector3.Lerp(targetPosition, midpointBetweenLockOnAndPlayer, cameraMoveSpeed * 0.5f * Time.deltaTime);
                 }
                 else {
                     targetPosition = Vector3.Lerp(targetPosition, target.position, cameraMoveSpeed * 0.5f * Time.deltaTime);

@@ -17,8 +17,8 @@ namespace UnityFramework.Rendering.CameraStates {
                     // Midpoint between the locked player target and a point 2 units behind the
                     // target. Example: target at 0, player target at 10 on x gives (-2 + 10) / 2 =
                     // 4.
-                    var distanceBetweenLockOnAndPlayer = (target.position + (-directionToPlayer * 2f) + playerTarget.position) / 2f;
-                    targetPosition = Vector3.Lerp(targetPosition, distanceBetweenLockOnAndPlayer, cameraMoveSpeed * Time.deltaTime);
+                    var midpointBetweenLockOnAndPlayer = (target.position + (-directionToPlayer * 2f) + playerTarget.position) / 2f;
+                    targetPosition = Vector3.Lerp(targetPosition, midpointBetweenLockOnAndPlayer, cameraMoveSpeed * Time.deltaTime);
                 }
                 else {
                     targetPosition = Vector3.Lerp(targetPosition, target.position, cameraMoveSpeed * Time.deltaTime);
