@@ -94,8 +94,7 @@ namespace UnityFramework.GameObj.Terrain {
             int angleSplit = 360 / numberOfEnemies;
             int angle = angleSplit;
             for(int i = 0; i < numberOfEnemies; i++) {
-                Vector3 pos = transform.position;
-                GameObject enemy = Instantiate(enemyPrefab, pos, Quaternion.Euler(0, angle, 0));
+                GameObject enemy = Instantiate(enemyPrefab, transform.position, Quaternion.Euler(0, angle, 0));
                 enemy.AddComponent<DestroyAgentIfOutOfRange>();
                 enemy.transform.SetParent(gameObject.transform);
                 // Each enemy is pushed 6 units back along its own facing, so the enemies form a
