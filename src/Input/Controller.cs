@@ -44,7 +44,7 @@ namespace UnityFramework.Input {
                 if(x != 0 || z != 0) {
                     // The value is clamped so diagonal input does not exceed 1. For example, (1,
                     // 1) has magnitude 1.41 and is clamped to 1.
-                    currentSpeed = Mathf.Clamp01(new Vector2(UnityEngine.Input.GetAxis(Axis.MoveHorizontal), UnityEngine.Input.GetAxis(Axis.MoveVertical)).magnitude);
+                    currentSpeed = Mathf.Clamp01(new Vector2(x, z).magnitude);
 
                     ExecuteEvents.Execute<IAnimator>(gameObject, null, (a, b) => a.SetAnimatorSpeed(currentSpeed));
 
